@@ -10,6 +10,8 @@ using ScottPlot.WPF;
 using Color = ScottPlot.Color;
 using Colors = ScottPlot.Colors;
 using Orientation = ScottPlot.Orientation;
+using HorizontalAlignment = System.Windows.HorizontalAlignment;
+using VerticalAlignment = System.Windows.VerticalAlignment;
 using QPS = QuattroProConverter.App.Localization.Strings;
 
 namespace QuattroProConverter.App.Views;
