@@ -22,7 +22,7 @@ public partial class LicenseWindow : Window
 
         // An expired trial hides Continue trial. ContinueTrial_Click also checks the state again
         // when clicked.
-        if (App.LicenseManager.GetStatus().State == LicenseState.Expired)
+        if (App.LicenseManager.GetStatus().State == LicenseState.TrialExpired)
             ContinueTrial.Visibility = Visibility.Collapsed;
     }
 

@@ -7,7 +7,6 @@ using WpdConverter.Core.Localization;
 using WpdConverter.Core.Services;
 using QuattroProConverter;
 using QuattroProConverter.App.Localization;
-using QuattroProConverter.App.Settings.Application;
 
 namespace QuattroProConverter.App.Views;
 
@@ -294,7 +293,7 @@ public partial class QuickConvertWindow : Window
 
         // Scan files from all input paths
         ProgressText.Text = QuattroProConverter.App.Localization.Strings.Quick_ScanningFiles;
-        var scanner = new DirectoryScanner();
+        var scanner = new DirectoryScanner(App.Product);
         var files = new List<WpdFileInfo>();
         // For a single file, the root starts as that file's folder. If the path has no parent, the
         // path itself is used.
@@ -306,7 +305,7 @@ public partial class QuickConvertWindow : Window
             {
                 // Scanning is not tied to the cancel token, so Cancel has no effect until the
                 // conversion passes begin.
-                var scanResult = await scanner.ScanAsync(inputPath, includeSubdirectories: true, cancellationToken: CancellationToken.None, excludeConvertedOutputDirs: true);
+                var scanResult = await scanner.ScanAsync(inputPath, includeSubdirectories: true, cancellationToken: CancellationToken.None);
                 if (scanResult.Success && scanResult.RootFolder != null)
                 {
                     files.AddRange(scanner.GetSelectedFiles(scanResult.RootFolder));
@@ -375,8 +374,8 @@ public partial class QuickConvertWindow : Window
                 // ignores case, matching Windows paths.
                 bool isInPlace = string.Equals(Path.GetFullPath(effectiveOutDir), Path.GetFullPath(rootPath), StringComparison.OrdinalIgnoreCase);
                 var outputMode = isInPlace
-                    ? OutputMode.InPlace
-                    : OutputMode.OutputFolder;
+                    ? OutputMode.InPlaceAlongside
+                    : OutputMode.MirrorStructure;
                 string? outputDir = isInPlace ? null : _outputDir;
                 var result = await _conversionService.ConvertParallelAsync(
                     files, fmt, outputMode, outputDir, rootPath, true,

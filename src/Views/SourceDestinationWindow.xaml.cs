@@ -262,15 +262,15 @@ public partial class OnboardingWizardWindow : Window
 
     private void Finish()
     {
-        var outputMode = OutputMode.Alongside;
+        var outputMode = OutputMode.InPlaceAlongside;
         if (ModeReplace.IsChecked == true)
-            outputMode = OutputMode.Replace;
+            outputMode = OutputMode.InPlaceReplace;
         else if (ModeMirror.IsChecked == true)
-            outputMode = OutputMode.SeparateFolder;
+            outputMode = OutputMode.MirrorStructure;
 
         // A separate-folder run has nowhere to write without a path, so Finish stops here and the
         // wizard stays open. The other modes accept an empty path.
-        if (outputMode == OutputMode.SeparateFolder && string.IsNullOrWhiteSpace(OutputPathTextBox.Text))
+        if (outputMode == OutputMode.MirrorStructure && string.IsNullOrWhiteSpace(OutputPathTextBox.Text))
         {
             StyledMessageBox.Show(
                 "Please select an output folder.",

@@ -274,7 +274,7 @@ public partial class WatchFolderWindow : Window
 
         var licenseStatus = App.LicenseManager.GetStatus();
         // An expired trial converts nothing; only a log line and a banner refresh happen.
-        if (licenseStatus.State == WpdConverter.Core.Licensing.LicenseState.Expired)
+        if (licenseStatus.State == WpdConverter.Core.Licensing.LicenseState.TrialExpired)
         {
             AppendLog(Strings.Watch_LogTrialExpired);
             UpdateOwnerTrialBanner();
@@ -287,8 +287,8 @@ public partial class WatchFolderWindow : Window
             : OutputPathBox.Text.Trim();
         // A blank output box means outputs are written next to each source file.
         var mode = outputDir != null
-            ? OutputMode.ChooseFolder
-            : OutputMode.InPlace;
+            ? OutputMode.MirrorStructure
+            : OutputMode.InPlaceAlongside;
 
         var sw = System.Diagnostics.Stopwatch.StartNew();
         var aggregated = new ConversionResult();
@@ -325,7 +325,7 @@ public partial class WatchFolderWindow : Window
                         sourceSelectionRoot: file.Directory,
                         maintainFolderStructure: true,
                         conflictResolution: ConflictResolution.Overwrite,
-                        onFileConverted: converted =>
+                        onFileSuccess: converted =>
                         {
                             App.TryEnqueueLibraryIndex(converted.OutputPath, App.ResolveLibraryIndexRoot(outputDir, file.Directory));
                         });
