@@ -46,8 +46,8 @@ public static class ReportService
 
         pdf.Heading(Strings.Report_Statistics);
         pdf.Text(Strings.Report_SizeSummary, pdf.BoldFont, XBrushes.Black);
-        pdf.Row(Strings.Report_TotalInputSize, FormatBytes(result.SuccessfulInputSize));
-        pdf.Row(Strings.Report_TotalOutputSize, FormatBytes(result.TotalOutputSize));
+        pdf.Row(Strings.Report_TotalInputSize, WpdFileInfo.FormatSize(result.SuccessfulInputSize));
+        pdf.Row(Strings.Report_TotalOutputSize, WpdFileInfo.FormatSize(result.TotalOutputSize));
         pdf.Row(Strings.Report_SizeChange, FormatChange(result.SuccessfulInputSize, result.TotalOutputSize));
         pdf.Gap(6);
         pdf.Text(Strings.Report_DetailNote, pdf.SmallFont, XBrushes.Gray);
@@ -60,7 +60,7 @@ public static class ReportService
                 result.SuccessfulFiles.Select(f => new[]
                 {
                     f.SourceFile.FileName, f.OutputFileName,
-                    FormatBytes(f.SourceFile.FileSize), FormatBytes(f.OutputFileSize), FormatChange(f.SourceFile.FileSize, f.OutputFileSize),
+                    WpdFileInfo.FormatSize(f.SourceFile.FileSize), WpdFileInfo.FormatSize(f.OutputFileSize), FormatChange(f.SourceFile.FileSize, f.OutputFileSize),
                 }));
         }
         if (result.FailedFiles.Count > 0)
@@ -87,19 +87,6 @@ public static class ReportService
         : t.TotalMinutes >= 1 ? string.Format(Strings.Report_DurationMinutesFormat, t.Minutes, t.Seconds)
         : t.TotalSeconds >= 1 ? string.Format(Strings.Report_DurationSecondsFormat, t.TotalSeconds)
         : string.Format(Strings.Report_DurationMillisecondsFormat, (int)t.TotalMilliseconds);
-
-    internal static string FormatBytes(long bytes)
-    {
-        string[] units = { "B", "KB", "MB", "GB", "TB" };
-        double value = bytes;
-        var unit = 0;
-        while (value >= 1024 && unit < units.Length - 1)
-        {
-            value /= 1024;
-            unit++;
-        }
-        return unit == 0 ? $"{bytes} B" : value.ToString("0.#", CultureInfo.CurrentCulture) + " " + units[unit];
-    }
 
     private static string FormatChange(long before, long after) =>
         before <= 0 ? "—" : ((after - before) * 100.0 / before).ToString("+0.#;-0.#;0", CultureInfo.CurrentCulture) + "%";

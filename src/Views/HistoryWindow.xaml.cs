@@ -8,6 +8,7 @@ using System.Windows.Input;
 using QuattroProConverter.App.Localization;
 using QuattroProConverter.App.Models;
 using QuattroProConverter.App.Services;
+using WpdConverter.Core.Conversion;
 using WpdConverter.Core.Services;
 
 namespace QuattroProConverter.App.Views;
@@ -42,7 +43,7 @@ public partial class HistoryWindow : Window
             SuccessCount = s.SuccessCount,
             FailedCount = s.FailedCount,
             SkippedCount = s.SkippedCount,
-            SizeDisplay = ReportService.FormatBytes(s.TotalInputBytes) + " → " + ReportService.FormatBytes(s.TotalOutputBytes),
+            SizeDisplay = WpdFileInfo.FormatSize(s.TotalInputBytes) + " → " + WpdFileInfo.FormatSize(s.TotalOutputBytes),
             LogFilePath = s.LogFilePath,
         }).ToList();
 
@@ -50,7 +51,7 @@ public partial class HistoryWindow : Window
             ? Strings.History_SessionCountOne
             : string.Format(Strings.History_SessionCountMany, _sessions.Count);
         FilesConvertedText.Text = _sessions.Sum(s => s.SuccessCount).ToString("N0", CultureInfo.CurrentCulture);
-        TotalOutputText.Text = ReportService.FormatBytes(_sessions.Sum(s => s.TotalOutputBytes));
+        TotalOutputText.Text = WpdFileInfo.FormatSize(_sessions.Sum(s => s.TotalOutputBytes));
         TotalTimeText.Text = ReportService.FormatDuration(TimeSpan.FromSeconds(_sessions.Sum(s => s.ElapsedSeconds)));
         // Runs per output format, most used first.
         FormatStatsText.Text = string.Join("  ·  ", _sessions.SelectMany(s => s.Formats)

@@ -1,4 +1,3 @@
-using QuattroProConverter.Tests.Services;
 using SiteServer;
 using WpdConverter.Core.Licensing;
 using Xunit;

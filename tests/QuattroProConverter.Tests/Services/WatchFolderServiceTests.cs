@@ -25,7 +25,7 @@ public sealed class WatchFolderServiceTests : IDisposable
         Assert.Equal(Path.GetFullPath(_folder), service.WatchPath);
 
         var input = Path.Combine(_folder, "budget.wb1");
-        File.Copy(TestProduct.Sample("testQuattro.wb1"), input);
+        File.Copy(Path.Combine(QuattroProTestProduct.SamplesDirectory, "testQuattro.wb1"), input);
         File.WriteAllText(Path.Combine(_folder, "notes.txt"), "not a spreadsheet");
         for (var i = 0; i < 50 && detected.IsEmpty; i++)
             await Task.Delay(100);
@@ -34,7 +34,7 @@ public sealed class WatchFolderServiceTests : IDisposable
 
         service.Stop();
         Assert.False(service.IsWatching);
-        File.Copy(TestProduct.Sample("KSBASE.WQ1"), Path.Combine(_folder, "late.wq1"));
+        File.Copy(Path.Combine(QuattroProTestProduct.SamplesDirectory, "KSBASE.WQ1"), Path.Combine(_folder, "late.wq1"));
         await Task.Delay(2500);
         Assert.Single(detected);
     }

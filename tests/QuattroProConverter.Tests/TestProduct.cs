@@ -1,6 +1,6 @@
 using WpdConverter.Core.Conversion;
 
-namespace QuattroProConverter.Tests.Conversion;
+namespace QuattroProConverter.Tests;
 
 /// <summary>
 /// The Quattro Pro product as the App configures it, with a storage folder of its own per call, and the
@@ -12,6 +12,8 @@ internal static class QuattroProTestProduct
     {
         StorageBaseName = "QpcTest_" + Guid.NewGuid().ToString("N"),
         SourceFormatLabel = "Quattro Pro",
+        LicensePrefix = "QPRO",
+        TrialFileLimit = 3,
         InputExtensions = new[] { ".qpw", ".wq1", ".wq2", ".wb1", ".wb2", ".wb3" },
         FileSignatures = new[]
         {
@@ -66,4 +68,12 @@ internal static class QuattroProTestProduct
 
         throw new DirectoryNotFoundException("QuattroProConverter.slnx not found above " + AppContext.BaseDirectory);
     }
+}
+
+/// <summary>A Quattro Pro product with its own storage folder, deleted on dispose.</summary>
+internal sealed class TestProduct : IDisposable
+{
+    public ProductConfiguration Product { get; } = QuattroProTestProduct.Create();
+
+    public void Dispose() => QuattroProTestProduct.DeleteStorage(Product);
 }
