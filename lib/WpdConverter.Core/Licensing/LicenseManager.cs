@@ -1,6 +1,7 @@
 using System.Net.Http.Json;
 using System.Text.Json;
 using WpdConverter.Core.Conversion;
+using WpdConverter.Core.Localization;
 using WpdConverter.Core.Services;
 
 namespace WpdConverter.Core.Licensing;
@@ -89,7 +90,7 @@ public sealed class LicenseManager
     {
         var key = new string((licenseKey ?? "").Where(c => c != '-' && !char.IsWhiteSpace(c)).ToArray()).ToUpperInvariant();
         if (!IsWellFormed(key))
-            return new LicenseActivationResult(false, "The key is not a licence key of this product.");
+            return new LicenseActivationResult(false, CoreMessages.LicenseKeyMalformed);
 
         LicenseActivationResult answer;
         try
@@ -106,7 +107,7 @@ public sealed class LicenseManager
         }
         catch (Exception ex) when (ex is HttpRequestException or TaskCanceledException or JsonException or NotSupportedException)
         {
-            return new LicenseActivationResult(false, "The licence server could not be reached: " + ex.Message);
+            return new LicenseActivationResult(false, CoreMessages.LicenseServerUnreachable(ex.Message));
         }
 
         if (answer.Success)

@@ -27,6 +27,10 @@ public static class CoreMessages
 
     public const string OutputFolderRequired = "An output folder is required when writing to a separate folder.";
 
+    public const string LicenseKeyMalformed = "The key is not a licence key of this product.";
+
+    public static string LicenseServerUnreachable(string error) => F("The licence server could not be reached: {0}", error);
+
     public static string LibreOfficeMissing(string sourceFormatLabel) => F(
         "LibreOffice was not found on this computer.\n\n" +
         "{0} files are read and converted by LibreOffice (free, https://www.libreoffice.org/download/). " +
