@@ -47,16 +47,12 @@ public static class ConversionHistory
     }
 
     /// <summary>The saved sessions, oldest first.</summary>
-    public static Task<List<ConversionSession>> GetSessionsAsync(ProductConfiguration product) =>
-        Task.Run(() => LoadSessions(product));
-
-    /// <summary>The saved sessions, oldest first.</summary>
-    public static List<ConversionSession> LoadSessions(ProductConfiguration product)
+    public static async Task<List<ConversionSession>> GetSessionsAsync(ProductConfiguration product)
     {
-        Gate.Wait();
+        await Gate.WaitAsync().ConfigureAwait(false);
         try
         {
-            return Read(product);
+            return await Task.Run(() => Read(product)).ConfigureAwait(false);
         }
         finally
         {

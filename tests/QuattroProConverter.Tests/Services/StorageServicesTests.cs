@@ -54,7 +54,7 @@ public sealed class StorageServicesTests : IDisposable
         Assert.Null(ConversionHistory.SnapshotLogFile(Path.Combine(product.StorageDirectory, "missing.txt"), product));
 
         ConversionHistory.Clear(product);
-        Assert.Empty(ConversionHistory.LoadSessions(product));
+        Assert.Empty(await ConversionHistory.GetSessionsAsync(product));
         Assert.False(File.Exists(snapshot));
     }
 
