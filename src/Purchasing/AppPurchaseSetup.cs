@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 using System.Windows;
 using PmdConverter.Purchasing;
+using QuattroProConverter.App.Views;
 
 namespace QuattroProConverter.App.Purchasing;
 
@@ -31,14 +32,14 @@ public static class AppPurchaseSetup
 
         PurchaseBootstrap.Configure(new AppPurchaseHost(), new PurchaseProductOptions
         {
-            ApiBaseUrl = "https://spreadsheet-tools.example",
+            ApiBaseUrl = Settings.Default.SiteBaseUrl,
             WebView2UserDataFolderName = @"QuattroProConverter\WebView2\Checkout",
             StripePaymentLink = "https://buy.stripe.com/PAYMENT_LINK_LICENSE",
             LicensePriceDisplay = "$39.95",
             ProductDisplayName = "Quattro Pro Converter",
             LicenseUseSubject = "Quattro Pro",
             PricingPath = "/api/pricing",
-            PlusBundleStripePaymentLink = "https://spreadsheet-tools.example/checkout/plus",
+            PlusBundleStripePaymentLink = Settings.Default.SiteBaseUrl.TrimEnd('/') + "/checkout/plus",
             PlusAddonStripePaymentLink = "https://buy.stripe.com/PAYMENT_LINK_PLUS_ADDON",
             PlusBundlePriceDisplay = "$69.90",
             PlusAddonPriceDisplay = "$29.95",

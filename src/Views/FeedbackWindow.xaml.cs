@@ -11,9 +11,6 @@ namespace QuattroProConverter.App.Views;
 /// <summary>Sends a bug report, feature request or general remark to the site's feedback endpoint.</summary>
 public partial class FeedbackWindow : Window
 {
-    /// <summary>The product site's API; feedback and reviews go to its /api/feedback and /api/reviews.</summary>
-    internal const string SiteApiBaseUrl = "https://spreadsheet-tools.example";
-
     private static readonly HttpClient Http = new() { Timeout = TimeSpan.FromSeconds(15) };
 
     public FeedbackWindow()
@@ -64,7 +61,7 @@ public partial class FeedbackWindow : Window
     {
         try
         {
-            using var response = await Http.PostAsJsonAsync(SiteApiBaseUrl + path, body);
+            using var response = await Http.PostAsJsonAsync(Settings.Default.SiteBaseUrl.TrimEnd('/') + path, body);
             return response.IsSuccessStatusCode
                 ? null
                 : string.Format(failedFormat, $"{(int)response.StatusCode} {response.ReasonPhrase}");

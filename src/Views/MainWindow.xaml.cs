@@ -380,7 +380,7 @@ namespace QuattroProConverter.App.Views
             try
             {
                 var info = await UpdateChecker.CheckForUpdateAsync(
-                    "https://updates.example/api/version",
+                    Settings.Default.UpdateCheckUrl,
                     "QuattroProConverter-UpdateCheck");
 
                 if (info.IsUpdateAvailable)

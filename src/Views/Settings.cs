@@ -48,6 +48,12 @@ public sealed class Settings
     public bool ProgressChartsMaximized { get; set; }
     public bool DarkMode { get; set; }
 
+    /// <summary>The product site: licence activation, pricing, checkout answers, feedback and reviews.</summary>
+    public string SiteBaseUrl { get; set; } = "https://spreadsheet-tools.example";
+
+    /// <summary>The update check's address (answers the latest version and its download page).</summary>
+    public string UpdateCheckUrl { get; set; } = "https://updates.example/api/version";
+
     /// <summary>Culture name of the interface language; empty follows the system.</summary>
     public string UiLanguage { get; set; } = "";
 

@@ -47,6 +47,10 @@ public static class SiteRoutes
         app.MapPost("/api/reviews", (JsonElement body) => Append(Path.Combine(dataDirectory, "reviews.log"), body));
         app.MapPost("/api/license/activate", (JsonElement _) =>
             Results.Json(new { success = false, message = "This licence server stand-in activates no keys." }));
+        // The Plus bundle's checkout page: one link on to the success page, under a new session. No payment is taken.
+        app.MapGet("/checkout/plus", () => Results.Content(
+            $"<!DOCTYPE html><html><body><a href=\"/checkout/success?session={Guid.NewGuid():N}\">Continue</a></body></html>",
+            "text/html"));
         app.MapGet("/api/checkout/license", (string? session) =>
             Results.Json(new { paid = false, licenseKey = (string?)null }));
     }

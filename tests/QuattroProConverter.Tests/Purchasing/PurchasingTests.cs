@@ -92,7 +92,11 @@ public sealed class PurchasingTests
     public async Task Unpaid_checkout_brings_back_no_key()
     {
         await using var site = await SiteHost.StartAsync();
-        Assert.Null(await CheckoutSite.FetchLicenseKeyAsync(site.BaseUrl, "cs_test_123"));
+        using var http = new HttpClient();
+        var page = await http.GetStringAsync(site.BaseUrl + "/checkout/plus");
+        var link = System.Text.RegularExpressions.Regex.Match(page, "href=\"([^\"]+)\"").Groups[1].Value;
+        Assert.True(CheckoutSite.IsSuccessPage(site.BaseUrl + link, [], out var session));
+        Assert.Null(await CheckoutSite.FetchLicenseKeyAsync(site.BaseUrl, session!));
     }
 
     [Theory]
