@@ -52,16 +52,14 @@ public static class CompletionDialog
         var hostActions = new PmdConverter.Preview.ConversionCompleteHostActions
         {
             LeaveReview = () => new ReviewWindow { Owner = owner }.ShowDialog(),
-            ViewOutputFolder = () =>
-            {
-                // Explorer is launched only for a non-empty folder that exists; any launch failure
-                // is ignored.
-                if (!string.IsNullOrEmpty(outputFolder) && Directory.Exists(outputFolder))
+            // Offered only for a non-empty folder that exists; any launch failure is ignored.
+            ViewOutputFolder = !string.IsNullOrEmpty(outputFolder) && Directory.Exists(outputFolder)
+                ? () =>
                 {
                     try { System.Diagnostics.Process.Start("explorer.exe", outputFolder); }
                     catch { }
                 }
-            },
+                : null,
             SavePdfReport = () => SavePdfReport(owner, result, elapsed, outputFolder, format),
             SaveCsv = () => SaveCsv(owner, result),
             ViewLog = File.Exists(logFilePath)

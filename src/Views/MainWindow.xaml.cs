@@ -1494,10 +1494,11 @@ namespace QuattroProConverter.App.Views
                     // The root folder's full path is the base for mirrored relative paths. Each
                     // successful file is queued for library indexing as soon as it is written, not
                     // at the end of the batch.
+                    // Replace writes every format alongside; the sources go after the last pass (below).
                     var passResult = await _conversionService.ConvertParallelAsync(
                         selectedFiles,
                         currentFormat,
-                        mode,
+                        mode == OutputMode.InPlaceReplace ? OutputMode.InPlaceAlongside : mode,
                         outputDir,
                         _rootFolder!.FullPath,
                         keepFolderStructure,
@@ -1555,6 +1556,12 @@ namespace QuattroProConverter.App.Views
                     }
                     catch { /* non-critical */ }
                 }
+
+                // Replace: a source is deleted only once every format has been written for it and the
+                // metadata CSV has read it. A source that cannot be deleted stays.
+                if (mode == OutputMode.InPlaceReplace)
+                    foreach (var source in aggregatedResult.SuccessfulFiles.GroupBy(s => s.SourceFile.FullPath).Where(g => g.Count() == formats.Count))
+                        try { File.Delete(source.Key); } catch (Exception ex) when (ex is IOException or UnauthorizedAccessException) { }
                 } // end metadataOnly / else
 
                 totalStopwatch.Stop();
