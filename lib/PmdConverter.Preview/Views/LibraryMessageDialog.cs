@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using PmdConverter.Preview.Localization;
 
 namespace PmdConverter.Preview.Views;
 
@@ -7,7 +8,7 @@ namespace PmdConverter.Preview.Views;
 public static class LibraryMessageDialog
 {
     public static void ShowInfo(Window owner, string title, string message) =>
-        Show(owner, title, message, "OK", null);
+        Show(owner, title, message, Strings.OK, null);
 
     /// <summary>True when the user picks <paramref name="confirmText"/>.</summary>
     public static bool Confirm(Window owner, string title, string message, string confirmText, string cancelText) =>

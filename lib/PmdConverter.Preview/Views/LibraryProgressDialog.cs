@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using PmdConverter.Preview.Localization;
 
 namespace PmdConverter.Preview.Views;
 
@@ -14,7 +15,7 @@ public static class LibraryProgressDialog
 
         var bar = new ProgressBar { IsIndeterminate = true, Height = 6, Margin = new Thickness(0, 4, 0, 12) };
         bar.SetResourceReference(FrameworkElement.StyleProperty, "ModernProgressBar");
-        var cancel = Ui.Button("Cancel", window.Close);
+        var cancel = Ui.Button(Strings.Cancel, window.Close);
         cancel.IsCancel = true;
         cancel.HorizontalAlignment = HorizontalAlignment.Right;
 

@@ -2,6 +2,7 @@ using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
+using PmdConverter.Preview.Localization;
 
 namespace PmdConverter.Preview.Views;
 
@@ -19,7 +20,7 @@ internal sealed class LibraryWindow : Window
     public LibraryWindow(Window? owner, string root)
     {
         _root = root;
-        Ui.Setup(this, owner, $"Conversion Library - {Path.GetFileName(root)}", 760);
+        Ui.Setup(this, owner, string.Format(Strings.LibraryTitleFormat, Path.GetFileName(root)), 760);
         SizeToContent = SizeToContent.Manual;
         ResizeMode = ResizeMode.CanResize;
         Height = 560;
@@ -27,14 +28,14 @@ internal sealed class LibraryWindow : Window
         var top = new StackPanel();
         top.Children.Add(Ui.Text(Path.GetFileName(root), size: 20));
         top.Children.Add(Ui.Text(root, secondary: true));
-        top.Children.Add(Ui.Text("Search file names and contents:"));
+        top.Children.Add(Ui.Text(Strings.SearchPrompt));
         top.Children.Add(_search);
 
         var bottom = Ui.Row(
             _status,
-            Ui.Button("Open file", OpenSelected),
-            Ui.Button("Open folder", () => Ui.ShellOpen(_root)),
-            Ui.Button("Close", Close));
+            Ui.Button(Strings.OpenFile, OpenSelected),
+            Ui.Button(Strings.OpenFolder, () => Ui.ShellOpen(_root)),
+            Ui.Button(Strings.Close, Close));
         bottom.Margin = new Thickness(0, 8, 0, 0);
 
         var layout = new DockPanel { Margin = new Thickness(20) };
@@ -58,7 +59,7 @@ internal sealed class LibraryWindow : Window
         };
         Loaded += async (_, _) =>
         {
-            _status.Text = "Loading...";
+            _status.Text = Strings.Loading;
             _all = await Task.Run(() =>
             {
                 ConversionLibraryHost.RememberLibraryOpened(_root);
@@ -92,13 +93,13 @@ internal sealed class LibraryWindow : Window
             return;
 
         _files.ItemsSource = paths.Select(p => new LibraryFile(p, Path.GetRelativePath(_root, p))).ToList();
-        _status.Text = query.Length == 0 ? $"{paths.Count} files" : $"{paths.Count} matches";
+        _status.Text = query.Length == 0 ? string.Format(Strings.FilesCountFormat, paths.Count) : string.Format(Strings.MatchesCountFormat, paths.Count);
     }
 
     private void OpenSelected()
     {
         if (_files.SelectedItem is LibraryFile file && !Ui.ShellOpen(file.Path))
-            LibraryMessageDialog.ShowInfo(this, "Conversion Library", $"Could not open {file.Path}.");
+            LibraryMessageDialog.ShowInfo(this, Strings.ConversionLibrary, string.Format(Strings.CouldNotOpenFormat, file.Path));
     }
 
     private sealed record LibraryFile(string Path, string Display)

@@ -1,36 +1,37 @@
 using System.Globalization;
+using System.Resources;
 
 namespace PmdConverter.Purchasing.Localization;
 
 /// <summary>
-/// The purchasing library's own texts. Only English is written; <see cref="Culture"/> is the host's
-/// UI culture and formats the texts that take values.
+/// The purchasing library's own texts, from Strings.restext (English) and Strings.&lt;culture&gt;.restext beside it.
+/// <see cref="Culture"/> is the host's UI culture; it picks the language and formats the texts that take values.
 /// </summary>
 public static class Strings
 {
+    internal static ResourceManager ResourceManager { get; } = new("PmdConverter.Purchasing.Localization.Strings", typeof(Strings).Assembly);
+
     /// <summary>The host's UI culture (null = the thread's current UI culture).</summary>
     public static CultureInfo? Culture { get; set; }
 
-    public static string BuyLicense => "Buy license";
-    public static string BuyLicenseWithPriceFormat => "Buy license ({0})";
-    public static string GetPlus => "Get Plus";
-    public static string GetPlusWithPriceFormat => "Get Plus ({0})";
-    public static string AddPlus => "Add Plus";
-    public static string AddPlusWithPriceFormat => "Add Plus ({0})";
-    public static string PurchaseTitle => "Purchase";
-    public static string CheckoutTitleFormat => "{0} – Checkout";
-    public static string NoCheckoutLink => "No checkout page is set for this product.";
-    public static string NotConfigured => "Purchasing has not been set up.";
-    public static string CheckoutFailedFormat => "The checkout page could not be opened: {0}";
-    public static string PaymentNotConfirmed =>
-        "The payment has not been confirmed, so no license key was issued here. If you completed the payment, " +
-        "your license key is sent to you by e-mail: enter it with \"Enter license key\".";
-    public static string ActivationFailedFormat =>
-        "The payment was confirmed, but the license key could not be activated: {0}\n\nYour key: {1}\n" +
-        "Keep it and enter it later with \"Enter license key\".";
-    public static string LicenseActivatedFormat => "Thank you! {0} is now activated.";
+    public static string BuyLicense => Get(nameof(BuyLicense));
+    public static string BuyLicenseWithPriceFormat => Get(nameof(BuyLicenseWithPriceFormat));
+    public static string GetPlus => Get(nameof(GetPlus));
+    public static string GetPlusWithPriceFormat => Get(nameof(GetPlusWithPriceFormat));
+    public static string AddPlus => Get(nameof(AddPlus));
+    public static string AddPlusWithPriceFormat => Get(nameof(AddPlusWithPriceFormat));
+    public static string PurchaseTitle => Get(nameof(PurchaseTitle));
+    public static string CheckoutTitleFormat => Get(nameof(CheckoutTitleFormat));
+    public static string NoCheckoutLink => Get(nameof(NoCheckoutLink));
+    public static string NotConfigured => Get(nameof(NotConfigured));
+    public static string CheckoutFailedFormat => Get(nameof(CheckoutFailedFormat));
+    public static string PaymentNotConfirmed => Get(nameof(PaymentNotConfirmed));
+    public static string ActivationFailedFormat => Get(nameof(ActivationFailedFormat));
+    public static string LicenseActivatedFormat => Get(nameof(LicenseActivatedFormat));
 
     /// <summary>Formats <paramref name="format"/> with <see cref="Culture"/>.</summary>
     internal static string Format(string format, params object?[] args) =>
         string.Format(Culture ?? CultureInfo.CurrentUICulture, format, args);
+
+    private static string Get(string name) => ResourceManager.GetString(name, Culture) ?? name;
 }

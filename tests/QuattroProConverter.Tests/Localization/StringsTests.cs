@@ -1,8 +1,11 @@
+using System.Collections;
 using System.Globalization;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using QuattroProConverter.App.Localization;
 using Xunit;
+using PreviewStrings = PmdConverter.Preview.Localization.Strings;
+using PurchasingStrings = PmdConverter.Purchasing.Localization.Strings;
 
 namespace QuattroProConverter.Tests.Localization;
 
@@ -51,5 +54,45 @@ public sealed class StringsTests
             catch (Exception e) { bad.Add(key + ": " + e.Message); }
         }
         Assert.Empty(bad);
+    }
+
+    [Fact]
+    public void Every_culture_of_the_program_and_its_two_libraries_holds_every_text_with_the_English_placeholders_and_edge_spaces()
+    {
+        string[] cultures = ["da", "nl", "fi", "fr", "de", "it", "ja", "ko", "nb", "pt", "es", "sv"];
+        static string Placeholders(string s) => string.Join(" ", Regex.Matches(s, @"\{\d+[^}]*\}").Select(m => m.Value).Order());
+        static string Edges(string s) => s[..(s.Length - s.TrimStart().Length)] + "|" + s[s.TrimEnd().Length..];
+        var bad = new List<string>();
+        foreach (var manager in new[] { Strings.ResourceManager, PurchasingStrings.ResourceManager, PreviewStrings.ResourceManager })
+        {
+            var english = manager.GetResourceSet(CultureInfo.InvariantCulture, true, false)!;
+            foreach (var culture in cultures)
+            {
+                var set = manager.GetResourceSet(CultureInfo.GetCultureInfo(culture), true, false);
+                foreach (DictionaryEntry entry in english)
+                {
+                    var (en, text) = ((string)entry.Value!, set?.GetString((string)entry.Key));
+                    if (string.IsNullOrWhiteSpace(text) || Placeholders(text) != Placeholders(en) || Edges(text) != Edges(en))
+                        bad.Add($"{manager.BaseName} {culture} {entry.Key}");
+                }
+            }
+        }
+        Assert.Empty(bad);
+
+        // The host's UI culture picks the language; the purchasing library's own Culture, when set, wins.
+        var previous = CultureInfo.CurrentUICulture;
+        try
+        {
+            CultureInfo.CurrentUICulture = CultureInfo.GetCultureInfo("fr");
+            Assert.Equal(PreviewStrings.ResourceManager.GetString("OpenOutputFolder", CultureInfo.GetCultureInfo("fr")), PreviewStrings.OpenOutputFolder);
+            PurchasingStrings.Culture = CultureInfo.GetCultureInfo("de");
+            Assert.Equal(PurchasingStrings.ResourceManager.GetString("BuyLicense", CultureInfo.GetCultureInfo("de")), PurchasingStrings.BuyLicense);
+            Assert.NotEqual(PurchasingStrings.ResourceManager.GetString("BuyLicense", CultureInfo.InvariantCulture), PurchasingStrings.BuyLicense);
+        }
+        finally
+        {
+            PurchasingStrings.Culture = null;
+            CultureInfo.CurrentUICulture = previous;
+        }
     }
 }
