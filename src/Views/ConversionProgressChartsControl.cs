@@ -775,8 +775,9 @@ public sealed class ConversionProgressChartsControl : UserControl
         // Rows sit at integers from 0 to n-1. These limits give a quarter row of room at the top
         // and a bit more at the bottom. A single row still gets a top of 0.75.
         double topRow = Math.Max(0.75, rowCount - 0.25);
-        plot.Plot.Axes.SetLimits(0, right, -0.75, topRow);
+        // Margins rescales at once, so it goes before the fixed limits that it would replace.
         plot.Plot.Axes.Margins(0.02, 0.18, 0.1, 0.1);
+        plot.Plot.Axes.SetLimits(0, right, -0.75, topRow);
         ApplyAxisLabelColors(plot, fg);
     }
 

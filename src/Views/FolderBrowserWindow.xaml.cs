@@ -413,11 +413,14 @@ public partial class FolderBrowserWindow : Window
         // collected paths are sorted later by the caller.
         var matchedFiles = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         var matched = new List<string>();
+        // The deep walk skips subfolders it may not read instead of giving up on the suffix.
+        var deep = option == SearchOption.AllDirectories;
+        var enumeration = new EnumerationOptions { RecurseSubdirectories = deep, IgnoreInaccessible = deep, MatchType = MatchType.Win32, AttributesToSkip = 0 };
         foreach (var ext in App.Product.InputExtensions)
         {
             try
             {
-                foreach (var f in Directory.GetFiles(root, "*" + ext, option))
+                foreach (var f in Directory.EnumerateFiles(root, "*" + ext, enumeration))
                 {
                     // HashSet.Add dedupes case-insensitive extension spellings
                     // (.wpd + .WPD) so a case-insensitive filesystem doesn't
@@ -425,7 +428,7 @@ public partial class FolderBrowserWindow : Window
                     if (matchedFiles.Add(f)) matched.Add(f);
                 }
             }
-            catch { /* Unreadable root or one inaccessible suffix must not blank the other suffix. */ }
+            catch when (deep) { /* In the deep count one failing suffix must not blank the others. An unreadable root reaches the caller. */ }
         }
         return (matched, matched.Count);
     }

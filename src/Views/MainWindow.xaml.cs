@@ -936,13 +936,16 @@ namespace QuattroProConverter.App.Views
 
         /// <summary>
         /// The source is disposed without being cancelled, so this must only run after the awaited
-        /// scan has returned.
+        /// scan has returned. A scan that a newer one replaced leaves the indicator and the newer
+        /// source alone, and gets false.
         /// </summary>
-        private void HideScanningIndicator()
+        private bool HideScanningIndicator(CancellationToken scan)
         {
+            if (_scanCancellationTokenSource == null || scan != _scanCancellationTokenSource.Token) return false;
             ScanningOverlay.Visibility = Visibility.Collapsed;
             _scanCancellationTokenSource?.Dispose();
             _scanCancellationTokenSource = null;
+            return true;
         }
 
         private void StopScan_Click(object sender, RoutedEventArgs e)
@@ -972,7 +975,8 @@ namespace QuattroProConverter.App.Views
             var result = await _scanner.ScanAsync(path, includeSubfolders, progress, ct,
                 DetectByContentCheckBox.IsChecked == true);
 
-            HideScanningIndicator();
+            // A scan that a newer one replaced leaves the selection to that scan.
+            if (!HideScanningIndicator(ct)) return;
 
             // The tree is only replaced when the scan succeeded and found at least one file.
             // Otherwise _rootFolder is cleared, so an empty result never leaves a stale tree
@@ -2431,7 +2435,7 @@ namespace QuattroProConverter.App.Views
                     }
                 }
 
-                HideScanningIndicator();
+                HideScanningIndicator(ct);
             }
 
             // When nothing new was found, the existing tree and selection are left untouched.
@@ -2552,7 +2556,7 @@ namespace QuattroProConverter.App.Views
                     }
                 }
 
-                HideScanningIndicator();
+                HideScanningIndicator(ct);
             }
 
             if (folderInfos.Count == 0)
@@ -2942,7 +2946,8 @@ namespace QuattroProConverter.App.Views
                     e.Handled = true;
                     break;
                 case Key.Enter:
-                    Convert_Click(this, new RoutedEventArgs());
+                    // A conversion that is already running is not started a second time.
+                    if (!_isConversionRunning) Convert_Click(this, new RoutedEventArgs());
                     e.Handled = true;
                     break;
                 case Key.H:
@@ -2953,9 +2958,9 @@ namespace QuattroProConverter.App.Views
                     ToggleTheme_Click(this, new RoutedEventArgs());
                     e.Handled = true;
                     break;
-                case Key.A:
-                    // The format handler ignores its event arguments, so a synthetic mouse event
-                    // is enough.
+                case Key.A when Keyboard.FocusedElement is not System.Windows.Controls.Primitives.TextBoxBase:
+                    // A text box keeps Ctrl+A for its own text. The format handler ignores its
+                    // event arguments, so a synthetic mouse event is enough.
                     SelectAllFormats_Click(this, new MouseButtonEventArgs(Mouse.PrimaryDevice, 0, MouseButton.Left));
                     e.Handled = true;
                     break;

@@ -298,6 +298,7 @@ public partial class QuickConvertWindow : Window
         // For a single file, the root starts as that file's folder. If the path has no parent, the
         // path itself is used.
         string rootPath = Path.GetDirectoryName(_inputPaths[0]) ?? _inputPaths[0];
+        int foldersScanned = 0;
 
         foreach (var inputPath in _inputPaths)
         {
@@ -310,9 +311,8 @@ public partial class QuickConvertWindow : Window
                 {
                     files.AddRange(scanner.GetSelectedFiles(scanResult.RootFolder));
                     // A scanned folder replaces the root used for relative output paths. With
-                    // several folders the last one that scans successfully wins, and files from
-                    // earlier inputs are still resolved against it.
-                    rootPath = inputPath;
+                    // several folders the root is the deepest folder that holds them all.
+                    rootPath = foldersScanned++ == 0 ? inputPath : CommonFolder(rootPath, inputPath);
                 }
             }
             else if (File.Exists(inputPath))
@@ -486,4 +486,16 @@ public partial class QuickConvertWindow : Window
         >= 1024 => $"{bytes / 1024.0:F1} KB",
         _ => $"{bytes} B"
     };
+
+    /// <summary>The deepest folder that holds both folders: C:\a for C:\a\b and C:\a\c.</summary>
+    private static string CommonFolder(string a, string b)
+    {
+        string relative;
+        while ((relative = Path.GetRelativePath(a, b)).StartsWith("..", StringComparison.Ordinal) || Path.IsPathRooted(relative))
+        {
+            if (Path.GetDirectoryName(a) is not { } parent) break;
+            a = parent;
+        }
+        return a;
+    }
 }

@@ -262,8 +262,8 @@ public partial class WatchFolderWindow : Window
 
     /// <summary>
     /// async void because it is invoked as a fire-and-forget from the dispatcher. Exceptions per
-    /// format are caught inside the loop, but an exception before the loop, such as FileInfo.Length
-    /// on a file that was deleted, escapes unobserved.
+    /// format are caught inside the loop; a file renamed, moved or deleted since it was detected
+    /// is skipped.
     /// </summary>
     private async void ConvertDetectedFiles(List<string> filePaths)
     {
@@ -296,6 +296,9 @@ public partial class WatchFolderWindow : Window
 
         foreach (var filePath in filePaths)
         {
+            var info = new FileInfo(filePath);
+            if (!info.Exists) continue;
+
             // Each file is converted as a single-file batch rooted at its own directory, so
             // RelativePath is only the file name and no subfolders are created.
             var file = new WpdFileInfo
@@ -304,7 +307,7 @@ public partial class WatchFolderWindow : Window
                 FileName = Path.GetFileName(filePath),
                 RelativePath = Path.GetFileName(filePath),
                 Directory = Path.GetDirectoryName(filePath) ?? string.Empty,
-                FileSize = new FileInfo(filePath).Length,
+                FileSize = info.Length,
                 IsSelected = true,
             };
 
