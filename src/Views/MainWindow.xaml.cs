@@ -1275,6 +1275,9 @@ namespace QuattroProConverter.App.Views
         private async void Convert_Click(object sender, RoutedEventArgs e)
         {
             if (_rootFolder == null) return;
+            // The run keeps the root it started with, so a source cleared or replaced while it
+            // runs does not move it.
+            var sourceRoot = _rootFolder.FullPath;
 
             var selectedFiles = _scanner.GetSelectedFiles(_rootFolder).ToList();
             if (selectedFiles.Count == 0)
@@ -1417,7 +1420,7 @@ namespace QuattroProConverter.App.Views
                     // Metadata-only export writes its CSV into the output folder when one is set,
                     // otherwise into the source root. The timestamp in the name keeps repeated
                     // runs from colliding.
-                    var csvPath = Path.Combine(outputDir ?? _rootFolder!.FullPath,
+                    var csvPath = Path.Combine(outputDir ?? sourceRoot,
                         $"wpd_metadata_{DateTime.Now:yyyyMMdd_HHmmss}.csv");
                     var metaProgress = new Progress<(int Current, int Total)>(p =>
                     {
@@ -1504,7 +1507,7 @@ namespace QuattroProConverter.App.Views
                         currentFormat,
                         mode == OutputMode.InPlaceReplace ? OutputMode.InPlaceAlongside : mode,
                         outputDir,
-                        _rootFolder!.FullPath,
+                        sourceRoot,
                         keepFolderStructure,
                         conflictResolution,
                         progress,
@@ -1512,11 +1515,11 @@ namespace QuattroProConverter.App.Views
                         filenamePattern,
                         preserveMetadata,
                         onFileSuccess: file =>
-                            App.TryEnqueueLibraryIndex(file.OutputPath, App.ResolveLibraryIndexRoot(outputDir, _rootFolder.FullPath)));
+                            App.TryEnqueueLibraryIndex(file.OutputPath, App.ResolveLibraryIndexRoot(outputDir, sourceRoot)));
 
                     // Pass-level: one user file either landed in the output library or was skipped before writing.
                     // Per-format jobs belong in ConversionHistory, not the trial quota.
-                    TryEnqueuePassBackfill(outputDir, passResult.SuccessfulFiles, _rootFolder.FullPath);
+                    TryEnqueuePassBackfill(outputDir, passResult.SuccessfulFiles, sourceRoot);
 
                     // Trial usage is counted per user file, not per format job. Only the rules
                     // inside TrialPassAccounting decide how many files of a pass are charged,
@@ -1553,7 +1556,7 @@ namespace QuattroProConverter.App.Views
                 {
                     try
                     {
-                        var csvPath = Path.Combine(outputDir ?? _rootFolder!.FullPath,
+                        var csvPath = Path.Combine(outputDir ?? sourceRoot,
                             $"wpd_metadata_{DateTime.Now:yyyyMMdd_HHmmss}.csv");
                         await WpdMetadataExtractor.ExtractToCsvAsync(
                             selectedFiles.Select(f => f.FullPath), csvPath);
@@ -1604,8 +1607,8 @@ namespace QuattroProConverter.App.Views
                 RecordLifetimeSuccessfulFormatJobs(aggregatedResult.SuccessCount);
 
                 var trialSkippedCount = trialSkippedFiles?.Count ?? 0;
-                TryEnqueuePassBackfill(outputDir, aggregatedResult.SuccessfulFiles, _rootFolder?.FullPath);
-                App.TryFlushLibraryIndexInBackground(null, App.ResolveLibraryIndexRoot(outputDir, _rootFolder?.FullPath));
+                TryEnqueuePassBackfill(outputDir, aggregatedResult.SuccessfulFiles, sourceRoot);
+                App.TryFlushLibraryIndexInBackground(null, App.ResolveLibraryIndexRoot(outputDir, sourceRoot));
                 // The dialog is given the first format even when several were converted.
                 ShowCompletionDialog(aggregatedResult, totalStopwatch.Elapsed, outputDir, formats.First(), trialSkippedCount, snapshotLogPath);
                 } // end if (!metadataOnly)

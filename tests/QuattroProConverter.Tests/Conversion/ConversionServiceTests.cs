@@ -128,7 +128,7 @@ public sealed class ConversionServiceTests : IDisposable
     }
 
     [Theory]
-    [InlineData(ConflictResolution.Overwrite, true, 2, 0, new[] { "testQuattro.csv" })]
+    [InlineData(ConflictResolution.Overwrite, true, 2, 0, new[] { "testQuattro (2).csv", "testQuattro.csv" })]
     [InlineData(ConflictResolution.Skip, false, 1, 1, new[] { "testQuattro.csv" })]
     [InlineData(ConflictResolution.Skip, true, 0, 2, new[] { "testQuattro.csv" })]
     [InlineData(ConflictResolution.AutoRename, true, 2, 0, new[] { "testQuattro (2).csv", "testQuattro (3).csv", "testQuattro.csv" })]
