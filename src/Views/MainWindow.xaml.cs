@@ -943,7 +943,7 @@ namespace QuattroProConverter.App.Views
         {
             if (_scanCancellationTokenSource == null || scan != _scanCancellationTokenSource.Token) return false;
             ScanningOverlay.Visibility = Visibility.Collapsed;
-            _scanCancellationTokenSource?.Dispose();
+            _scanCancellationTokenSource.Dispose();
             _scanCancellationTokenSource = null;
             return true;
         }
