@@ -468,7 +468,7 @@ namespace QuattroProConverter.App.Views
             if (!string.IsNullOrEmpty(savedPattern) && savedPattern != "{name}")
                 FilenamePatternBox.Text = savedPattern;
 
-            // New Phase 2.1 settings
+            // Metadata settings
             PreserveMetadataCheckBox.IsChecked = Settings.Default.PreserveMetadata;
             ExtractMetadataCheckBox.IsChecked = Settings.Default.ExtractMetadata;
             MetadataOnlyCheckBox.IsChecked = Settings.Default.MetadataOnly;
@@ -507,7 +507,7 @@ namespace QuattroProConverter.App.Views
             var pattern = FilenamePatternBox.Text?.Trim();
             Settings.Default.FilenamePattern = string.IsNullOrEmpty(pattern) ? "{name}" : pattern;
 
-            // New Phase 2.1 settings
+            // Metadata settings
             Settings.Default.PreserveMetadata = PreserveMetadataCheckBox.IsChecked == true;
             Settings.Default.ExtractMetadata = ExtractMetadataCheckBox.IsChecked == true;
             Settings.Default.MetadataOnly = MetadataOnlyCheckBox.IsChecked == true;
@@ -1394,7 +1394,7 @@ namespace QuattroProConverter.App.Views
             var conflictResolution = GetSelectedConflictResolution();
             var filenamePattern = FilenamePatternBox.Text?.Trim();
 
-            // New Phase 2.1 options
+            // Metadata options
             var preserveMetadata = PreserveMetadataCheckBox.IsChecked == true;
             var extractMetadata = ExtractMetadataCheckBox.IsChecked == true;
             var metadataOnly = MetadataOnlyCheckBox.IsChecked == true;
@@ -2734,7 +2734,7 @@ namespace QuattroProConverter.App.Views
             return count;
         }
 
-        // ---- Phase 2.1: Preset, Pattern, Watch Folder ----
+        // ---- Preset, Pattern, Watch Folder ----
 
         private void RefreshPresetDropdown()
         {

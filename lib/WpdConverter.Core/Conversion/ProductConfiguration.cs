@@ -86,7 +86,7 @@ public sealed class ProductConfiguration
         {
             for (var entry = 0; entry + 128 <= sectorSize; entry += 128)
             {
-                var nameBytes = Math.Clamp((int)BitConverter.ToUInt16(sector, entry + 64) - 2, 0, 62);
+                var nameBytes = Math.Clamp(BitConverter.ToUInt16(sector, entry + 64) - 2, 0, 62);
                 if (nameBytes > 0)
                     yield return Encoding.Unicode.GetString(sector, entry, nameBytes);
             }
