@@ -1274,7 +1274,8 @@ namespace QuattroProConverter.App.Views
 
         private async void Convert_Click(object sender, RoutedEventArgs e)
         {
-            if (_rootFolder == null) return;
+            // A conversion that is already running is not started a second time.
+            if (_rootFolder == null || _isConversionRunning) return;
             // The run keeps the root it started with, so a source cleared or replaced while it
             // runs does not move it.
             var sourceRoot = _rootFolder.FullPath;
@@ -2949,8 +2950,7 @@ namespace QuattroProConverter.App.Views
                     e.Handled = true;
                     break;
                 case Key.Enter:
-                    // A conversion that is already running is not started a second time.
-                    if (!_isConversionRunning) Convert_Click(this, new RoutedEventArgs());
+                    Convert_Click(this, new RoutedEventArgs());
                     e.Handled = true;
                     break;
                 case Key.H:
